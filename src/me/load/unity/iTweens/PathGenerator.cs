@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using me.load.unity.cosmo;
 
 using Random = UnityEngine.Random;
 

@@ -1,0 +1,4 @@
+namespace me.load.unity.cosmo {
+	public class Building : BaseBuilding {
+	}
+}

@@ -1,0 +1,5 @@
+namespace me.load.unity.cosmo {
+	public enum MiscType {
+		Teleport
+	}
+}

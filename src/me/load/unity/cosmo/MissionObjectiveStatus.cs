@@ -1,0 +1,7 @@
+namespace me.load.unity.cosmo {
+	public enum MissionObjectiveStatus {
+		InProgress,
+		Succeeded,
+		Failed
+	}
+}

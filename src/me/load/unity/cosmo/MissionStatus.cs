@@ -1,0 +1,7 @@
+namespace me.load.unity.cosmo {
+	public enum MissionStatus {
+		MissionInProgress,
+		MissionFailed,
+		MissionSucceded
+	}
+}

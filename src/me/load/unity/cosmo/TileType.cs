@@ -1,0 +1,7 @@
+namespace me.load.unity.cosmo {
+	public enum TileType {
+		Flyable,
+		Passable,
+		Unpassable
+	}
+}

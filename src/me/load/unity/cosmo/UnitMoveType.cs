@@ -1,0 +1,6 @@
+namespace me.load.unity.cosmo {
+	public enum UnitMoveType {
+		Ground,
+		Fly
+	}
+}
