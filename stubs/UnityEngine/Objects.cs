@@ -7,7 +7,7 @@ using System.Reflection;
 
 namespace UnityEngine {
 	public class Object {
-		public string name;
+		public virtual string name { get; set; }
 		internal bool destroyed;
 
 		/// <summary>As in Unity, a destroyed object compares equal to null.</summary>
@@ -155,6 +155,7 @@ namespace UnityEngine {
 		internal bool awoken, started;
 
 		public GameObject gameObject { get; internal set; }
+		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public Transform transform { get { return gameObject.transform; } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
