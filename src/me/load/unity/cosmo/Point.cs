@@ -26,9 +26,5 @@ namespace me.load.unity.cosmo {
 		public override int GetHashCode() {
 			return X * 397 ^ Y;
 		}
-
-		public override string ToString() {
-			return string.Format("({0}, {1})", X, Y);
-		}
 	}
 }
