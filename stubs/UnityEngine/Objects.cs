@@ -122,7 +122,7 @@ namespace UnityEngine {
 
 		public T AddComponent<T>() where T : Component {
 			T component = (T)Attach(typeof(T));
-			if (!Engine.loading) Engine.Awaken(this);
+			Engine.Awaken(this);
 			return component;
 		}
 
