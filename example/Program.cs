@@ -59,6 +59,7 @@ public static class Program {
 				GooglePlaySavedGamesManager.instance.LoadAvailableSavedGames();
 				break;
 			case "show":
+				Console.WriteLine("scene: " + Application.loadedLevelName);
 				foreach (GameObject go in Engine.Objects) {
 					UILabel label = go.GetComponent<UILabel>();
 					if (label != null && go.activeInHierarchy) Console.WriteLine(go.name + ": " + label.text);
