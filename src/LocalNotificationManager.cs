@@ -72,11 +72,12 @@ public class LocalNotificationManager : MonoBehaviour
 
     void CancelLocalNotification(NotificationTypes type, int id)
     {
-        // Only the first entry with a matching id is cancelled, and the type argument is not
-        // compared. Breaking right after Remove stops enumeration of the changed list.
+        // Only the first entry with a matching id and type is cancelled; a rebuilt entry, whose
+        // type is None, matches any type. Breaking right after Remove stops enumeration of the
+        // changed list.
         foreach (LocalNotificationData data in m_PendingNotofications)
         {
-            if (data.ID == id)
+            if (data.ID == id && (data.Type == type || data.Type == NotificationTypes.None))
             {
                 AndroidNotificationManager.instance.CancelLocalNotification(data.NotificationID, true);
                 m_PendingNotofications.Remove(data);

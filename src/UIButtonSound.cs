@@ -30,6 +30,7 @@ public class UIButtonSound : MonoBehaviour
 		if (enabled && ((isOver && (trigger == UIButtonSound.Trigger.OnMouseOver)) 
 		                || (!isOver && (trigger == UIButtonSound.Trigger.OnMouseOut))))
 		{
+			volume = volumeAll;
 			NGUITools.PlaySound(audioClip, volume, pitch);
 		}
 	}
@@ -39,8 +40,7 @@ public class UIButtonSound : MonoBehaviour
 		if (enabled && ((isPressed && (trigger == UIButtonSound.Trigger.OnPress)) ||
 			(!isPressed && trigger == UIButtonSound.Trigger.OnRelease)))
 		{
-            // The shared volumeAll overwrites this component's volume, so later hover and click
-            // sounds reuse it too.
+            // The shared volumeAll overwrites this component's volume, as on hover and click.
             volume = volumeAll;
 			NGUITools.PlaySound(audioClip, volume, pitch);
 		}
@@ -50,6 +50,7 @@ public class UIButtonSound : MonoBehaviour
 	{	
 		if (enabled && trigger == UIButtonSound.Trigger.OnClick)
 		{
+			volume = volumeAll;
 			NGUITools.PlaySound(audioClip, volume, pitch);
 		}
 	}

@@ -49,6 +49,11 @@ public class GooglePlayConnection {
 		m_Listeners[eventName] = listeners + listener;
 	}
 
+	public void removeEventListener(string eventName, Action listener) {
+		Action listeners;
+		if (m_Listeners.TryGetValue(eventName, out listeners)) m_Listeners[eventName] = listeners - listener;
+	}
+
 	/// <summary>For the host: raises player_connected or player_disconnected.</summary>
 	public void dispatch(string eventName) {
 		Action listeners;

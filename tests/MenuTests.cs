@@ -137,7 +137,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void RemindersAreScheduledLocalizedAndCancelledByTheCallersId() {
+	public void RemindersAreScheduledLocalizedAndCancelledByTheirTypeAndTheCallersId() {
 		Game.Menu();
 		LocalNotificationManager manager = LocalNotificationManager.Instance;
 		AndroidNotificationManager plugin = AndroidNotificationManager.instance;
@@ -148,11 +148,11 @@ public class MenuTests {
 
 		manager.CancelNotification(NotificationTypes.OneDay, 5);
 		Assert.Equal(3, plugin.LoadPendingNotifications(false).Count);
-		manager.CancelNotification(NotificationTypes.OneDay, -1);
-		Assert.Equal("Your squad misses you", plugin.LoadPendingNotifications(false)[0].title);
+		manager.CancelNotification(NotificationTypes.OneWeek, -1);
+		Assert.Equal("Your squad is waiting", plugin.LoadPendingNotifications(false)[0].title);
 
-		manager.CancelNotification(NotificationTypes.None, -1);
-		manager.CancelNotification(NotificationTypes.None, -1);
+		manager.CancelNotification(NotificationTypes.OneWeek, -1);
+		manager.CancelNotification(NotificationTypes.OneDay, -1);
 		plugin.ScheduleLocalNotification("left from before", "", 1);
 		manager.CancelNotification(NotificationTypes.None, -1);
 		Assert.Empty(plugin.LoadPendingNotifications(false));

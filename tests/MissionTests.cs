@@ -39,13 +39,13 @@ public class MissionTests {
 		Assert.True(mission.achiveScreen);
 		Assert.True(ResultScreen.Instance == null);
 		Assert.Equal(MissionState.ThreeStar, GameSettings.Instance.GetMissionState("mission1"));
-		Assert.Equal(0, MissionsInfo.LastWinMissionIndex);
 
 		Engine.Run(2.2f);
 		Assert.False(ResultScreen.Instance.gameObject.activeSelf);
 		Engine.Run(1.1f);
-		Assert.Equal("Mission complete! Money gained: 450", ResultScreen.Instance.ResultText.text);
-		Assert.Equal(450, PlayerPrefs.GetInt("money"));
+		Assert.Equal("Mission complete! Money gained: 650", ResultScreen.Instance.ResultText.text);
+		Assert.Equal(650, PlayerPrefs.GetInt("money"));
+		Assert.Equal(0, MissionsInfo.LastWinMissionIndex);
 		Assert.False(mission.GetAIEnable());
 	}
 
@@ -66,6 +66,11 @@ public class MissionTests {
 		PlayerPrefs.SetInt("achiv_player", 1);
 		Game.UnitNamed("Scout").Move(new Point(5, 3));
 		Assert.False(mission.achiveScreen);
+		Assert.True(ResultScreen.Instance != null);
+
+		Game.Started();
+		Achivement.Instance = null;
+		Game.UnitNamed("Scout").Move(new Point(5, 3));
 		Assert.True(ResultScreen.Instance != null);
 	}
 

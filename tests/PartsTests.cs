@@ -41,7 +41,7 @@ public class PartsTests {
 	}
 
 	[Fact]
-	public void AButtonSoundPlaysOnItsTriggerOnlyAndReleaseTakesTheSharedVolume() {
+	public void AButtonSoundPlaysOnItsTriggerOnlyAtTheSharedVolume() {
 		UIButtonSound sound = Make<UIButtonSound>();
 		sound.trigger = UIButtonSound.Trigger.OnRelease;
 		UIButtonSound.volumeAll = 0.5f;
@@ -49,8 +49,9 @@ public class PartsTests {
 		Assert.NotEmpty(Game.Output(() => sound.gameObject.SendMessage("OnPress", false)));
 		Assert.Equal(0.5f, sound.volume);
 		sound.trigger = UIButtonSound.Trigger.OnMouseOut;
+		UIButtonSound.volumeAll = 0f;
 		Assert.Empty(Game.Output(() => sound.gameObject.SendMessage("OnHover", true)));
-		Assert.NotEmpty(Game.Output(() => sound.gameObject.SendMessage("OnHover", false)));
+		Assert.Contains("at volume 0,", Game.Output(() => sound.gameObject.SendMessage("OnHover", false)));
 		sound.enabled = false;
 		Assert.Empty(Game.Output(() => sound.gameObject.SendMessage("OnHover", false)));
 	}
@@ -86,6 +87,7 @@ public class PartsTests {
 		text.pixelOffset = new Vector2(128, 72);
 		Utils.CorrectGUITextPosition(text, Vector3.zero, 2, 2);
 		Assert.True(text.transform.position == new Vector3(0.2f, 0.2f, 0) && text.transform.localScale == new Vector3(1, 2, 2));
+		Assert.Equal(0f, text.pixelOffset.x + text.pixelOffset.y);
 		GUITexture texture = new GameObject("Texture").AddComponent<GUITexture>();
 		texture.pixelInset = new Rect(128, 36, 10, 10);
 		Utils.CorrectGUITexturePosition(texture, Vector3.zero, 1);

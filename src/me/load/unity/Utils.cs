@@ -78,6 +78,8 @@ namespace me.load.unity {
 			pOffset.z = pTextObj.transform.position.z;
 
 			pTextObj.transform.position = pOffset;
+			// Cleared so the offset is not applied twice.
+			pTextObj.pixelOffset = new Vector2(0f, 0f);
 
 			Vector3 localScale = pTextObj.transform.localScale;
 

@@ -129,7 +129,6 @@ public class Mission : MonoBehaviour
 				// Keeps the better of the stored and the new state by comparing enum integers, so
 				// MissionState members must be declared in ascending rank.
 				GameSettings.Instance.SetMissionState(MissionsInfo.CurMission.sceneName, ((int)stateNew > (int)state ? stateNew : state));
-				MissionsInfo.LastWinMissionIndex = MissionsInfo.CurMissionIndex;
 				MissionInfo nestMission = MissionsInfo.missionsInfo[MissionsInfo.CurMissionIndex];
 				MissionState nextMissionState = GameSettings.Instance.GetMissionState(nestMission.sceneName);
 				
@@ -176,6 +175,10 @@ public class Mission : MonoBehaviour
 					{
 						achiveScreen = true;
 					}
+				}
+				else
+				{
+					ShowResultScreen();
 				}
 				
 				
@@ -1002,6 +1005,7 @@ public class Mission : MonoBehaviour
 			if(Status == MissionStatus.MissionSucceded)
 			{
 				resultScreen.GetComponent<ResultScreen>().moneyGained = CalcMissionMoney();
+				MissionsInfo.LastWinMissionIndex = MissionsInfo.CurMissionIndex;
 			}
 		}
 	}

@@ -199,15 +199,24 @@ namespace me.load.unity.cosmo {
 			GooglePlaySavedGamesManager.ActionGameSaveLoaded -= ActionGameSavesLoaded;
 			EnableLoading(false);
 		}
+
+		/// <summary>
+		/// The connection and the saved-games event outlive this scene, so its handlers leave them.
+		/// </summary>
+		private void OnDestroy() {
+			GooglePlayConnection.instance.removeEventListener("player_connected", OnGPPlayerConnected);
+			GooglePlayConnection.instance.removeEventListener("player_disconnected", OnGPPlayerDisconnected);
+			GooglePlaySavedGamesManager.ActionGameSaveLoaded -= ActionGameSavesLoaded;
+		}
 		
 
 		
 		private void EnableLoading(bool state){
 			LoadingRoot.SetActive(state);
 			if(state){
-				StartCoroutine(LoadingTextAnim());
+				StartCoroutine(m_LoadingAnim = LoadingTextAnim());
 			} else {
-				StopCoroutine(LoadingTextAnim());
+				StopCoroutine(m_LoadingAnim);
 			}
 		}
 		
@@ -380,6 +389,8 @@ namespace me.load.unity.cosmo {
 		private int touchC;
 		
 		private string m_LoadingText;
+
+		private IEnumerator m_LoadingAnim;
 		
 		private float m_LeftObjOffset = 70.0f;
 		#endregion
