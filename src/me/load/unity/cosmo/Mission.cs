@@ -129,8 +129,8 @@ public class Mission : MonoBehaviour
 				// Keeps the better of the stored and the new state by comparing enum integers, so
 				// MissionState members must be declared in ascending rank.
 				GameSettings.Instance.SetMissionState(MissionsInfo.CurMission.sceneName, ((int)stateNew > (int)state ? stateNew : state));
-				MissionInfo nestMission = MissionsInfo.missionsInfo[MissionsInfo.CurMissionIndex];
-				MissionState nextMissionState = GameSettings.Instance.GetMissionState(nestMission.sceneName);
+				MissionInfo nextMission = MissionsInfo.missionsInfo[MissionsInfo.CurMissionIndex];
+				MissionState nextMissionState = GameSettings.Instance.GetMissionState(nextMission.sceneName);
 				
 				if(achivements.Achivement.Instance != null)
 				{

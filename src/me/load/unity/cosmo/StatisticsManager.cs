@@ -235,7 +235,7 @@ namespace me.load.unity.cosmo {
 		/// <summary>
 		/// Healing and ammo restore credit only the acting side.
 		/// </summary>
-		public static void HealthHealed(BaseUnit healer, BaseUnit targer, int amount) {
+		public static void HealthHealed(BaseUnit healer, BaseUnit target, int amount) {
 			FactionData[(int)healer.factionId].HealthHealed += amount;
 		}
 
@@ -243,7 +243,7 @@ namespace me.load.unity.cosmo {
 			FactionData[(int)shooter.factionId].AmmoShot += amount;
 		}
 
-		public static void AmmoRestored(BaseUnit restorer, BaseUnit targer, int amount) {
+		public static void AmmoRestored(BaseUnit restorer, BaseUnit target, int amount) {
 			FactionData[(int)restorer.factionId].AmmoRestored += amount;
 		}
 
