@@ -61,7 +61,7 @@ namespace me.load.unity {
 				ObjectInstance.Add(prefab); 
 				GameObject singleton  = (GameObject)Instantiate(prefab);
 				singleton.name = name;
-				return (GameObject)singleton;
+				return singleton;
 			}
 			return null;
 		
@@ -109,7 +109,7 @@ namespace me.load.unity {
 		/// </summary>
 		public static void CorrectGUITexturePosition(GUITexture pTextureObj, Vector3 pOffset, float pScaleCoeff)
 		{
-			Rect rect = (Rect)pTextureObj.pixelInset;
+			Rect rect = pTextureObj.pixelInset;
 
 			rect.width *= pScaleCoeff;
 			rect.height *= pScaleCoeff;

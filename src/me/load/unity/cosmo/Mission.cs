@@ -126,9 +126,9 @@ public class Mission : MonoBehaviour
 				
 				MissionState state = GameSettings.Instance.GetMissionState(MissionsInfo.CurMission.sceneName);
 				MissionState stateNew = MissionsInfo.GetCurMissionWinState();
-				// Keeps the better of the stored and the new state by comparing enum integers, so
+				// Keeps the better of the stored and the new state by comparing enum values, so
 				// MissionState members must be declared in ascending rank.
-				GameSettings.Instance.SetMissionState(MissionsInfo.CurMission.sceneName, ((int)stateNew > (int)state ? stateNew : state));
+				GameSettings.Instance.SetMissionState(MissionsInfo.CurMission.sceneName, (stateNew > state ? stateNew : state));
 				MissionInfo nextMission = MissionsInfo.missionsInfo[MissionsInfo.CurMissionIndex];
 				MissionState nextMissionState = GameSettings.Instance.GetMissionState(nextMission.sceneName);
 				
@@ -801,7 +801,6 @@ public class Mission : MonoBehaviour
 				//win status is gained on last check!
 				bool allObjectivesIsSuccess = false;
 
-				int tries = 0;
                 // Win On last check :)
 				foreach (MissionObjective objInProgress in currentObjectives)
 				{
@@ -834,7 +833,6 @@ public class Mission : MonoBehaviour
 				}
 				
 				
-				++tries;
 				
 				if(allObjectivesIsSuccess)
 				{

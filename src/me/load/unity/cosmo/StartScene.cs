@@ -162,7 +162,7 @@ namespace me.load.unity.cosmo {
 			// Applies to screens wider than 16:10, for example 1920x1080 (1.78). LeftObj is moved
 			// to a quarter of the viewport width and RightObj to three quarters. LeftObj is then
 			// shifted a further 70 local units.
-			if((float)Screen.width/(float)Screen.height > 1.6f){
+			if((float)Screen.width/Screen.height > 1.6f){
 				Vector3 pos = Camera.main.ViewportToWorldPoint (new Vector3(0.25f,0.5f,0.0f));
 				LeftObj.transform.position = new Vector3(pos.x,LeftObj.transform.position.y,LeftObj.transform.position.z);
 				LeftObj.transform.localPosition = new Vector3(LeftObj.transform.localPosition.x + m_LeftObjOffset,LeftObj.transform.localPosition.y,LeftObj.transform.localPosition.z);
