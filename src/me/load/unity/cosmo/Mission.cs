@@ -160,7 +160,7 @@ public class Mission : MonoBehaviour
 						}
 					}
 					
-					if(StatisticsManager.FactionData[0].UnitsLost == 0 && MissionsInfo.CurMissionDifficulty == MissionDifficulty.Hard)
+					if(StatisticsManager.FactionData[(int)Faction.User].UnitsLost == 0 && MissionsInfo.CurMissionDifficulty == MissionDifficulty.Hard)
 					{
 						achivements.Achivement.Instance.completeMissionsWithoutLost = 1;//Complete game without units losts!
 					}
@@ -1026,13 +1026,13 @@ public class Mission : MonoBehaviour
 	
 	public void TurnOffAI()
 	{
-        // Faction index 1 holds the AI-controlled units. They are switched off together with the
+        // Faction.Comp holds the AI-controlled units. They are switched off together with the
         // AIManager.
         GetComponent<AIManager>().enabled = false;
 
-		for (int i = 0; i < SceneManager.Instance.factions[1].Units.Count; i++)
+		for (int i = 0; i < SceneManager.Instance.factions[(int)Faction.Comp].Units.Count; i++)
 		{
-			SceneManager.Instance.factions[1].Units[i].enabled = false;
+			SceneManager.Instance.factions[(int)Faction.Comp].Units[i].enabled = false;
 		}
 	}
 
@@ -1040,9 +1040,9 @@ public class Mission : MonoBehaviour
 	{
         GetComponent<AIManager>().enabled = true;
 		
-		for (int i = 0; i < SceneManager.Instance.factions[1].Units.Count; i++)
+		for (int i = 0; i < SceneManager.Instance.factions[(int)Faction.Comp].Units.Count; i++)
 		{
-			SceneManager.Instance.factions[1].Units[i].enabled = true;
+			SceneManager.Instance.factions[(int)Faction.Comp].Units[i].enabled = true;
 		}
 	}
 
